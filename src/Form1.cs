@@ -169,7 +169,7 @@ namespace bas_dmo1
 			this.Linfo.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.Linfo.Location = new System.Drawing.Point(8, 128);
 			this.Linfo.Name = "Linfo";
-			this.Linfo.Size = new System.Drawing.Size(233, 15);
+			this.Linfo.Size = new System.Drawing.Size(233, 18);
 			this.Linfo.TabIndex = 5;
 			this.Linfo.Text = "Created with C#.Net; .Net Framework 1.1";
 			//
