@@ -33,12 +33,13 @@ namespace ADWINCONTROLLib
 
 		public void Load_Process(string file)
 		{
+			string path = Local_Path(file);
 			if (!booted)
 				Last_Error = 2;
-			else if (!File.Exists(Local_Path(file)))
+			else if (!File.Exists(path))
 				Last_Error = 3;
 			else
-				process = Local_Path(file);
+				process = path;
 		}
 
 		public void Start_Process(int n)
