@@ -266,7 +266,6 @@ namespace bas_dmo1
 
 		private void Timer1_Tick(object sender, System.EventArgs e)
 		{
-			int min, max;
 			int[] data = new int[81]; 
 			// Passing data[1] by reference makes the values land from index 1 on, so data[n]
 			// matches parameter n and index 0 stays unused.
@@ -275,10 +274,8 @@ namespace bas_dmo1
 			// only while parameter 10 equals 1.
 			if (ADwin_Error_Check() == false && data[INDEX_PAR_10] == 1)
 			{
-				min = data[INDEX_PAR_MIN]; 
-				max = data[INDEX_PAR_MAX];
-				TBmin.Text = min.ToString();
-				TBmax.Text = max.ToString();
+				TBmin.Text = data[INDEX_PAR_MIN].ToString();
+				TBmax.Text = data[INDEX_PAR_MAX].ToString();
 
 			}
 		}
